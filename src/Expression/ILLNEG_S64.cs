@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Zalrator.ExtendedCSharpItems.Expression
+{
+	class ILLNEG_S64 : IL
+	{
+		public override void Eval(ref Variant[] vars, Stack<Variant> stack)
+		{
+			var op1 = stack.Peek();
+			// The result is boolean: true only when the s64 value is zero.
+			op1.VAL.bo = (op1.VAL.s64 == 0);
+		}
+	}
+}

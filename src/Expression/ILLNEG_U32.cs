@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+
+namespace Zalrator.ExtendedCSharpItems.Expression
+{
+	class ILLNEG_U32 : IL
+	{
+		public override void Eval(ref Variant[] vars, Stack<Variant> stack)
+		{
+			var op1 = stack.Peek();
+			// The result is boolean: true only when the u32 value is zero.
+			op1.VAL.bo = (op1.VAL.u32 == 0);
+		}
+	}
+}

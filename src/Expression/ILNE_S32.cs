@@ -1,0 +1,15 @@
+using System.Collections.Generic;
+
+namespace Zalrator.ExtendedCSharpItems.Expression
+{
+	class ILNE_S32 : IL
+	{
+		public override void Eval(ref Variant[] vars, Stack<Variant> stack)
+		{
+			var op2 = stack.Pop();
+			var op1 = stack.Peek();
+			// The result is the exact negation of the s32 equality test.
+			op1.VAL.bo = !(op1.VAL.s32 == op2.VAL.s32);
+		}
+	}
+}
