@@ -4,6 +4,11 @@ using System.Collections.Generic;
 namespace Zalrator.ExtendedCSharpItems.Classes
 {
     /// <summary>
+    /// Gives the string by which the lookup sorts and matches an item.
+    /// </summary>
+    public delegate string LookupSortKeyHandler(object item);
+
+    /// <summary>
     /// Implements a classic lookup algorithm.
     /// For string representation of items, the SortKey event must be handled.
     /// </summary>

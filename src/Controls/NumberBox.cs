@@ -118,9 +118,9 @@ namespace Zalrator.ExtendedCSharpItems.Controls
 			// A maximum below Min is refused, so Min ≤ Max still holds after SetMax.
 			if (uMin > value) return;
 			uMax = value;
-			value = Value;
-			// The clamped Value is reapplied, so the text drops to the new maximum when it was
-			// above it.
+			value = uValue;
+			// The value as typed is compared, since Value reads clamped, so the text drops to the
+			// new maximum when it was above it.
 			if (value > uMax) Value = uMax;
 		}
 		

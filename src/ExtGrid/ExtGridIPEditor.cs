@@ -74,14 +74,17 @@ namespace Zalrator.ExtendedCSharpItems.ExtGrid
         }
         private void inbPart_Leave(object sender, System.EventArgs e)
         {
-            // LostFocus fires before the next box has focus, so the edit is cancelled only when
-            // none of the four boxes has it.
-            foreach (TextBox t in this.inPart)
+            // LostFocus fires before the next box has focus, so the check waits until the focus
+            // has moved, and the edit is cancelled only when none of the four boxes has it.
+            BeginInvoke(new MethodInvoker(delegate
             {
-                if (t.Focused)
-                    return;
-            }
-            owner.EditCancel(true);
+                foreach (TextBox t in this.inPart)
+                {
+                    if (t.Focused)
+                        return;
+                }
+                owner.EditCancel(true);
+            }));
         }
         #region ExtGridEditorInterface
         /// <summary>Message that is shown in a red Tooltip if user tries to leave the cell with invalid content</summary>
