@@ -90,11 +90,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
         internal void clearSelected(TreeNodeExtCollection nodes, TreeNodeExt keep)
         {
             foreach (TreeNodeExt n in nodes)
-            {
-                if (n != keep)
-                    n.selected = false;
-                clearSelected(n.Nodes, keep);
-            }
+                clearBranch(n, keep);
             Invalidate();
         }
 
@@ -103,8 +99,16 @@ namespace Zalrator.ExtendedCSharpItems.Controls
         /// </summary>
         internal void clearSelected(TreeNodeExt node)
         {
-            node.selected = false;
-            clearSelected(node.Nodes, null);
+            clearBranch(node, null);
+            Invalidate();
+        }
+
+        private void clearBranch(TreeNodeExt node, TreeNodeExt keep)
+        {
+            if (node != keep)
+                node.selected = false;
+            foreach (TreeNodeExt n in node.Nodes)
+                clearBranch(n, keep);
         }
 
         private void addSelected(TreeNodeExtCollection nodes, TreeNodeExtSelectedCollection col)
