@@ -80,13 +80,22 @@ namespace Zalrator.ExtendedCSharpItems.Tests
             }
         }
 
+        void DoubleClick(int column, int row)
+        {
+            Rectangle r = grid.GetCellDisplayRectangle(column, row, false);
+            Ui.X(Ui.At(grid, new Point(r.X + 5, r.Y + 5)) + " click --repeat 2 --delay 80 1");
+        }
+
         [Fact]
         public void DoubleClickOpensTheEditor()
         {
             using (Form f = Ui.Show(grid))
             {
-                Rectangle r = grid.GetCellDisplayRectangle(0, 2, false);
-                Ui.X(Ui.At(grid, new Point(r.X + 5, r.Y + 5)) + " click --repeat 2 --delay 80 1");
+                // The virtual editor turns the boolean over once, not once for each click.
+                DoubleClick(4, 1);
+                Assert.Equal(true, grid[4, 1].Value);
+
+                DoubleClick(0, 2);
                 Assert.Equal("alpha", grid.Controls.OfType<ExtGridTextEditor>().Single().Text);
             }
         }

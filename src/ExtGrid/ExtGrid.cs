@@ -57,7 +57,7 @@ namespace Zalrator.ExtendedCSharpItems.ExtGrid
 
         /// <summary>
         /// Opens an editor over the current cell: a text editor, unless a BeginCellEdit handler
-        /// puts in another one or cancels the edit. F2 and a double click both come here.
+        /// puts in another one or cancels the edit. F2 and a click on the current cell both come here.
         /// </summary>
         public override bool BeginEdit(bool selectAll)
         {
@@ -155,12 +155,6 @@ namespace Zalrator.ExtendedCSharpItems.ExtGrid
             if (editor != null && (keyData == Keys.Enter || keyData == Keys.Escape))
                 return false;
             return base.ProcessDialogKey(keyData);
-        }
-
-        protected override void OnCellDoubleClick(DataGridViewCellEventArgs e)
-        {
-            base.OnCellDoubleClick(e);
-            BeginEdit(true);
         }
 
         /// <summary>
