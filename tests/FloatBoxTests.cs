@@ -1,4 +1,6 @@
 using System.Drawing;
+using System.Globalization;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using Zalrator.ExtendedCSharpItems.Controls;
@@ -29,6 +31,19 @@ namespace Zalrator.ExtendedCSharpItems.Tests
             Enter("1e");
             Assert.False(box.IsValid);
             Assert.Equal(1.0, box.Value);
+
+            // A comma is a point, also where the culture groups digits with it.
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+            try
+            {
+                Enter("1,5");
+                Assert.Equal(1.5, box.Value);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         bool Underlined()

@@ -37,6 +37,13 @@ namespace Zalrator.ExtendedCSharpItems.Tests
 
                 box.Value = 0x0A000001;
                 Assert.Equal(new[] { "10", "0", "0", "1" }, Parts().Select(t => t.Text));
+
+                // Enter on an emptied part hands the host a value it can read.
+                uint read = 1;
+                box.KeyDown += delegate { read = box.Value; };
+                Parts()[0].Text = "";
+                Ui.KeyDown(Parts()[0], Keys.Enter);
+                Assert.Equal(1u, read);
             }
         }
 

@@ -53,6 +53,23 @@ namespace Zalrator.ExtendedCSharpItems.Tests
         }
 
         [Fact]
+        public void TheMatchFollowsTheListWhenItChanges()
+        {
+            Assert.Equal("Daniel", lookup.Process('d'));
+            lookup.Remove("Anna");
+            Assert.Equal("Daniel", lookup.Process('a'));
+            lookup.Add("Aaron", true);
+            Assert.Equal("Daniel", lookup.Process('\b'));
+
+            lookup.Restart();
+            Assert.Equal("Carl", lookup.Process('c'));
+            lookup.Process('a');
+            lookup.Remove("Carl");
+            Assert.Null(lookup.Process('\b'));
+            Assert.Equal("Daniel", lookup.Process('d'));
+        }
+
+        [Fact]
         public void SortWithoutSortKeyFails()
         {
             Assert.Throws<NotImplementedException>(() => new Lookup().Sort());

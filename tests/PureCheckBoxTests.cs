@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using Zalrator.ExtendedCSharpItems.Controls;
@@ -44,6 +45,16 @@ namespace Zalrator.ExtendedCSharpItems.Tests
             Assert.Equal(5, changed);
         }
 
+        static string Drawn(PureCheckBox b)
+        {
+            using (Bitmap bitmap = new Bitmap(21, 21))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    Ui.Call(b, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 21, 21)));
+                return string.Join(",", Enumerable.Range(0, 21 * 21).Select(i => bitmap.GetPixel(i % 21, i / 21).ToArgb()));
+            }
+        }
+
         [Fact]
         public void ClickCountsOnlyWhenReleasedOnTheBox()
         {
@@ -52,6 +63,8 @@ namespace Zalrator.ExtendedCSharpItems.Tests
             Click(new Point(50, 5));
             Assert.True(box.Checked);
             Assert.Equal(1, changed);
+            // A release away from the box draws it as it is again.
+            Assert.Equal(Drawn(new PureCheckBox { Checked = true }), Drawn(box));
         }
 
         [Fact]

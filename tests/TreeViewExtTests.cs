@@ -123,6 +123,9 @@ namespace Zalrator.ExtendedCSharpItems.Tests
                 Assert.Same(vegetables, tree.Nodes[0]);
                 Assert.Same(leek, tree.FocusedNode);
                 Assert.Equal(new[] { "Leek", "Apple" }, Selected());
+
+                tree.Nodes[0].Nodes.MoveTo(0, 1);
+                Assert.Same(carrot, vegetables.Nodes[1]);
             }
         }
     }

@@ -68,6 +68,12 @@ namespace Zalrator.ExtendedCSharpItems.Classes
             if (i < 0)
                 return;
             list.RemoveAt(i);
+            // The current match moves down with the items after the removed one; when the match
+            // itself is removed, the lookup starts again.
+            if (i < iSearcher)
+                iSearcher--;
+            else if (i == iSearcher)
+                Restart();
         }
 
         /// <summary>
@@ -80,6 +86,9 @@ namespace Zalrator.ExtendedCSharpItems.Classes
             if (sortKeyHandler == null)
                 throw new NotImplementedException("SortKey event must be implemented.");
             list.Sort(comparer);
+            // Added items can move the current match, so it is found again by the typed prefix.
+            if (iSearcher >= 0)
+                iSearcher = lookup(sSearcher, 0, list.Count - 1);
         }
 
         /// <summary>

@@ -360,7 +360,6 @@ namespace Zalrator.ExtendedCSharpItems.Controls
     protected override void OnForeColorChanged (EventArgs e)
     {
       penFore.Color = ForeColor;
-      brushBack.Color = ForeColor;
       base.OnForeColorChanged (e);
       Invalidate ();
     }
@@ -406,6 +405,8 @@ namespace Zalrator.ExtendedCSharpItems.Controls
               g.DrawRectangle (penEmpty, r);
               g.DrawLine (penEmpty, r.Left, r.Top, r.Left + r.Width, r.Top + r.Height);
               g.DrawLine (penEmpty, r.Left + r.Width, r.Top,  r.Left, r.Top + r.Height);
+              if (f)
+                penEmpty.Dispose ();
               g.DrawString (sEmptyColor, e.Font, (f ? (Brush) (new SolidBrush (e.ForeColor)) : (Brush) SystemBrushes.GrayText), (float) (e.Bounds.X + ColorTextOffset), (float) e.Bounds.Y);
               break;
               case ItemRole.roleTransparent:
@@ -413,6 +414,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
               penTransparent.DashStyle = DashStyle.Dot;
               r = new Rectangle (e.Bounds.X + ColorBoxOffset, e.Bounds.Y + 1, ColorBoxWidth, 12);
               g.DrawRectangle (penTransparent, r);
+              penTransparent.Dispose ();
               g.DrawString (Resources.colorcomboTransparent, e.Font, (f ? (Brush)(new SolidBrush (e.ForeColor)) : (Brush) SystemBrushes.GrayText), (float) (e.Bounds.X + ColorTextOffset), (float) e.Bounds.Y);
               break;
               default:
@@ -443,12 +445,15 @@ namespace Zalrator.ExtendedCSharpItems.Controls
               g.DrawRectangle (penEmpty, r);
               g.DrawLine (penEmpty, r.Left, r.Top, r.Left + r.Width, r.Top + r.Height);
               g.DrawLine (penEmpty, r.Left + r.Width, r.Top, r.Left, r.Top + r.Height);
+              if (f)
+                penEmpty.Dispose ();
               break;
               case ItemRole.roleTransparent:
               Pen penTransparent = new Pen (f ? e.ForeColor : SystemPens.GrayText.Color);
               penTransparent.DashStyle = DashStyle.Dot;
               r = new Rectangle (e.Bounds.X + ColorBoxOffset, e.Bounds.Y + 1, box, 12);
               g.DrawRectangle (penTransparent, r);
+              penTransparent.Dispose ();
               break;
               default:
               r = new Rectangle (e.Bounds.X + ColorBoxOffset, e.Bounds.Y + 1, box, 12);
@@ -469,6 +474,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
       base.OnSizeChanged (e);
       Graphics g = Graphics.FromHwnd (this.Handle);
       SizeF sz = g.MeasureString ("C0-C0-C0", this.Font);
+      g.Dispose ();
       // For example, with a 3D border of 2, a text width of 50 and a scroll bar of 17, the minimum
       // is 4 + 13 + 50 + 17 = 84 pixels.
       iMinWidth = SystemInformation.Border3DSize.Width * 2 +

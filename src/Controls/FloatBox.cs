@@ -144,10 +144,10 @@ namespace Zalrator.ExtendedCSharpItems.Controls
 		{
 			if (double.IsInfinity(value) || double.IsNaN(value)) value = 0;
 			dValue = value;
-			Text = value.ToString();
 			// A double value clears the float restriction that an earlier float SetValue may have
-			// set.
+			// set, before the new text is checked.
 			boShort = false;
+			Text = value.ToString();
 		}
 
 		/// <summary>
@@ -613,12 +613,11 @@ namespace Zalrator.ExtendedCSharpItems.Controls
 		/// <returns>Признак правильности строки.</returns>
 		bool GetValue(string S, out double value)
 		{
-			// The current culture is tried first and the fallback format provider second, so text
-			// that one of them rejects, such as a "." or "," point, can still be parsed by the
-			// other.
-			if (!double.TryParse(S, out value))
+			// The current culture is tried first, without digit grouping, and the fallback format
+			// provider second with "," read as ".", so either point is parsed as a point.
+			if (!double.TryParse(S, NumberStyles.Float, CultureInfo.CurrentCulture, out value))
 			{
-				if (!double.TryParse(S, NumberStyles.Float,
+				if (!double.TryParse(S.Replace(',', '.'), NumberStyles.Float,
 					nfp, out value))
 				{
 					value = Double.NaN;

@@ -212,7 +212,8 @@ namespace Zalrator.ExtendedCSharpItems.Controls {
                 case Keys.Enter:
                 case Keys.Escape:
                     // Enter and Escape are raised again on the control itself so the host's
-                    // KeyDown handlers see them.
+                    // KeyDown handlers see them; an emptied field counts as 0 first, as on Leave.
+                    if(t.Text.Length == 0) { t.Text = "0"; }
                     this.OnKeyDown(e);
                     break;
             }//switch(...

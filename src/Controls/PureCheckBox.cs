@@ -60,6 +60,16 @@ namespace Zalrator.ExtendedCSharpItems.Controls
 
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if(disposing)
+			{
+				this.BB.Dispose();
+				this.AP.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
 		#endregion
 
 		#region Методы и свойства
@@ -488,9 +498,8 @@ namespace Zalrator.ExtendedCSharpItems.Controls
 		{
 			if(Enabled && e.Button==System.Windows.Forms.MouseButtons.Left && boMouse)
 			{
-				// Only a release inside R commits; releasing outside just clears the press,
-				// leaving the box drawn in the pressed-next look until the next state change or
-				// repaint trigger.
+				// Only a release inside R commits; releasing outside clears the press and draws
+				// the current state again.
 				if(R.Contains(e.Location))
 				{
 					// CheckedChanged is raised only for user toggles by space or click; setting
@@ -500,6 +509,10 @@ namespace Zalrator.ExtendedCSharpItems.Controls
 
 					if(CheckedChanged!=null)
 					{ CheckedChanged(this,System.EventArgs.Empty); }
+				}
+				else
+				{
+					this.setvisual(chCurValue);
 				}
 				boMouse=false;
 			}

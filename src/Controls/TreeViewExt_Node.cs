@@ -377,11 +377,6 @@ namespace Zalrator.ExtendedCSharpItems.Controls
             if (from == to)
                 return;
 
-            // Following the removal at from, items after it shift down by one, so the target index
-            // drops by one. Example: from 1 to 4 removes index 1 and reinserts at 3.
-            if (from < to)
-                to--;
-
             TreeNodeExt n = parentcol[from] as TreeNodeExt;
             if (n.TreeView == null)
                 throw new InvalidOperationException("Node hasn't got parent TreeView.");
@@ -393,6 +388,8 @@ namespace Zalrator.ExtendedCSharpItems.Controls
                 if (!isNodeInTree(n, n_focus))
                     n_focus = null;
             }
+            // The node is removed at from and inserted at to, so it ends at index to. Example:
+            // from 1 to 4 removes index 1 and reinserts at 4, the last place of five.
             parentcol.RemoveAt(from);
             parentcol.Insert(to, n);
             // Focus is restored after the reinsert, once the node is back in the tree.
