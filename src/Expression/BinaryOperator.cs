@@ -15,11 +15,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			// The ref local writes the result into the value returned by Peek instead of into a
-			// copy.
-			ref VariantBase A = ref a.VAL;
-
-			A.r32 = A.r32 * b.VAL.r32;
+			a.VAL.r32 = a.VAL.r32 * b.VAL.r32;
 		}
 	}
 
@@ -30,9 +26,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.r64 = A.r64 * b.VAL.r64;
+			a.VAL.r64 = a.VAL.r64 * b.VAL.r64;
 		}
 	}
 
@@ -47,10 +41,8 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
 			// Examples: false / false = true, false / true = false, true / false = true.
-			A.bo = A.bo | !b.VAL.bo;
+			a.VAL.bo = a.VAL.bo | !b.VAL.bo;
 		}
 	}
 
@@ -66,12 +58,9 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant a = stack.Peek();
 			try
 			{
-
-				ref VariantBase A = ref a.VAL;
-
 				// Both byte operands are promoted to int, so the quotient always fits and the cast
 				// only narrows it back.
-				A.u8 = unchecked((byte)(A.u8 / b.VAL.u8));
+				a.VAL.u8 = unchecked((byte)(a.VAL.u8 / b.VAL.u8));
 			}
 			catch
 			{
@@ -89,9 +78,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u16 = unchecked((ushort)(A.u16 / b.VAL.u16));
+				a.VAL.u16 = unchecked((ushort)(a.VAL.u16 / b.VAL.u16));
 			}
 			catch
 			{
@@ -109,9 +96,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u32 = unchecked((uint)(A.u32 / b.VAL.u32));
+				a.VAL.u32 = a.VAL.u32 / b.VAL.u32;
 			}
 			catch
 			{
@@ -129,9 +114,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u64 = unchecked((ulong)(A.u64 / b.VAL.u64));
+				a.VAL.u64 = a.VAL.u64 / b.VAL.u64;
 			}
 			catch
 			{
@@ -153,9 +136,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.s8 = unchecked((sbyte)(A.s8 / b.VAL.s8));
+				a.VAL.s8 = unchecked((sbyte)(a.VAL.s8 / b.VAL.s8));
 			}
 			catch
 			{
@@ -173,9 +154,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.s16 = unchecked((short)(A.s16 / b.VAL.s16));
+				a.VAL.s16 = unchecked((short)(a.VAL.s16 / b.VAL.s16));
 			}
 			catch
 			{
@@ -197,9 +176,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.s32 = unchecked((int)(A.s32 / b.VAL.s32));
+				a.VAL.s32 = a.VAL.s32 / b.VAL.s32;
 			}
 			catch
 			{
@@ -220,9 +197,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.s64 = unchecked((long)(A.s64 / b.VAL.s64));
+				a.VAL.s64 = a.VAL.s64 / b.VAL.s64;
 			}
 			catch
 			{
@@ -242,9 +217,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.r32 = A.r32 / b.VAL.r32;
+			a.VAL.r32 = a.VAL.r32 / b.VAL.r32;
 		}
 	}
 
@@ -255,9 +228,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.r64 = A.r64 / b.VAL.r64;
+			a.VAL.r64 = a.VAL.r64 / b.VAL.r64;
 		}
 	}
 
@@ -288,10 +259,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant a = stack.Peek();
 			try
 			{
-
-				ref VariantBase A = ref a.VAL;
-
-				A.u8 = unchecked((byte)(A.u8 % b.VAL.u8));
+				a.VAL.u8 = unchecked((byte)(a.VAL.u8 % b.VAL.u8));
 			}
 			catch
 			{
@@ -309,9 +277,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u16 = unchecked((ushort)(A.u16 % b.VAL.u16));
+				a.VAL.u16 = unchecked((ushort)(a.VAL.u16 % b.VAL.u16));
 			}
 			catch
 			{
@@ -329,9 +295,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u32 = unchecked((uint)(A.u32 % b.VAL.u32));
+				a.VAL.u32 = a.VAL.u32 % b.VAL.u32;
 			}
 			catch
 			{
@@ -349,9 +313,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u64 = unchecked((ulong)(A.u64 % b.VAL.u64));
+				a.VAL.u64 = a.VAL.u64 % b.VAL.u64;
 			}
 			catch
 			{
@@ -369,9 +331,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.s8 = unchecked((sbyte)(A.s8 % b.VAL.s8));
+				a.VAL.s8 = unchecked((sbyte)(a.VAL.s8 % b.VAL.s8));
 			}
 			catch
 			{
@@ -389,9 +349,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.s16 = unchecked((short)(A.s16 % b.VAL.s16));
+				a.VAL.s16 = unchecked((short)(a.VAL.s16 % b.VAL.s16));
 			}
 			catch
 			{
@@ -413,9 +371,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.s32 = unchecked((int)(A.s32 % b.VAL.s32));
+				a.VAL.s32 = a.VAL.s32 % b.VAL.s32;
 			}
 			catch
 			{
@@ -433,9 +389,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 
 			try
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.s64 = unchecked((long)(A.s64 % b.VAL.s64));
+				a.VAL.s64 = a.VAL.s64 % b.VAL.s64;
 			}
 			catch
 			{
@@ -454,9 +408,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.r32 = A.r32 % b.VAL.r32;
+			a.VAL.r32 = a.VAL.r32 % b.VAL.r32;
 		}
 	}
 
@@ -467,9 +419,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.r64 = A.r64 % b.VAL.r64;
+			a.VAL.r64 = a.VAL.r64 % b.VAL.r64;
 		}
 	}
 
@@ -552,7 +502,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 		public override void Eval(ref Variant[] vars, Stack<Variant> stack)
 		{
 			Variant a = stack.Peek();
-			a.VAL.s32 = unchecked((int)(-a.VAL.s32));
+			a.VAL.s32 = unchecked(-a.VAL.s32);
 		}
 	}
 
@@ -561,7 +511,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 		public override void Eval(ref Variant[] vars, Stack<Variant> stack)
 		{
 			Variant a = stack.Peek();
-			a.VAL.s64 = unchecked((long)(-a.VAL.s64));
+			a.VAL.s64 = unchecked(-a.VAL.s64);
 		}
 	}
 
@@ -594,9 +544,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.bo = unchecked((bool)(A.bo & b.VAL.bo));
+			a.VAL.bo = a.VAL.bo & b.VAL.bo;
 		}
 	}
 
@@ -607,9 +555,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u8 = unchecked((byte)(A.u8 & b.VAL.u8));
+			a.VAL.u8 = unchecked((byte)(a.VAL.u8 & b.VAL.u8));
 		}
 	}
 
@@ -620,9 +566,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u16 = unchecked((ushort)(A.u16 & b.VAL.u16));
+			a.VAL.u16 = unchecked((ushort)(a.VAL.u16 & b.VAL.u16));
 		}
 	}
 
@@ -633,9 +577,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u32 = unchecked((uint)(A.u32 & b.VAL.u32));
+			a.VAL.u32 = a.VAL.u32 & b.VAL.u32;
 		}
 	}
 
@@ -646,9 +588,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u64 = unchecked((ulong)(A.u64 & b.VAL.u64));
+			a.VAL.u64 = a.VAL.u64 & b.VAL.u64;
 		}
 	}
 
@@ -659,9 +599,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s8 = unchecked((sbyte)(A.s8 & b.VAL.s8));
+			a.VAL.s8 = unchecked((sbyte)(a.VAL.s8 & b.VAL.s8));
 		}
 	}
 
@@ -672,9 +610,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s16 = unchecked((short)(A.s16 & b.VAL.s16));
+			a.VAL.s16 = unchecked((short)(a.VAL.s16 & b.VAL.s16));
 		}
 	}
 
@@ -685,9 +621,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s32 = unchecked((int)(A.s32 & b.VAL.s32));
+			a.VAL.s32 = a.VAL.s32 & b.VAL.s32;
 		}
 	}
 
@@ -698,9 +632,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s64 = unchecked((long)(A.s64 & b.VAL.s64));
+			a.VAL.s64 = a.VAL.s64 & b.VAL.s64;
 		}
 	}
 
@@ -711,9 +643,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.bo = unchecked((bool)(A.bo | b.VAL.bo));
+			a.VAL.bo = a.VAL.bo | b.VAL.bo;
 		}
 	}
 
@@ -724,9 +654,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u8 = unchecked((byte)(A.u8 | b.VAL.u8));
+			a.VAL.u8 = unchecked((byte)(a.VAL.u8 | b.VAL.u8));
 		}
 	}
 
@@ -737,9 +665,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u16 = unchecked((ushort)(A.u16 | b.VAL.u16));
+			a.VAL.u16 = unchecked((ushort)(a.VAL.u16 | b.VAL.u16));
 		}
 	}
 
@@ -750,9 +676,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u32 = unchecked((uint)(A.u32 | b.VAL.u32));
+			a.VAL.u32 = a.VAL.u32 | b.VAL.u32;
 		}
 	}
 
@@ -763,9 +687,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u64 = unchecked((ulong)(A.u64 | b.VAL.u64));
+			a.VAL.u64 = a.VAL.u64 | b.VAL.u64;
 		}
 	}
 
@@ -776,9 +698,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s8 = unchecked((sbyte)(A.s8 | b.VAL.s8));
+			a.VAL.s8 = unchecked((sbyte)(a.VAL.s8 | b.VAL.s8));
 		}
 	}
 
@@ -789,9 +709,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s16 = unchecked((short)(A.s16 | b.VAL.s16));
+			a.VAL.s16 = unchecked((short)(a.VAL.s16 | b.VAL.s16));
 		}
 	}
 
@@ -802,9 +720,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s32 = unchecked((int)(A.s32 | b.VAL.s32));
+			a.VAL.s32 = a.VAL.s32 | b.VAL.s32;
 		}
 	}
 
@@ -815,9 +731,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s64 = unchecked((long)(A.s64 | b.VAL.s64));
+			a.VAL.s64 = a.VAL.s64 | b.VAL.s64;
 		}
 	}
 
@@ -828,9 +742,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.bo = unchecked((bool)(A.bo ^ b.VAL.bo));
+			a.VAL.bo = a.VAL.bo ^ b.VAL.bo;
 		}
 	}
 
@@ -841,9 +753,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u8 = unchecked((byte)(A.u8 ^ b.VAL.u8));
+			a.VAL.u8 = unchecked((byte)(a.VAL.u8 ^ b.VAL.u8));
 		}
 	}
 
@@ -854,9 +764,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u16 = unchecked((ushort)(A.u16 ^ b.VAL.u16));
+			a.VAL.u16 = unchecked((ushort)(a.VAL.u16 ^ b.VAL.u16));
 		}
 	}
 
@@ -867,9 +775,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u32 = unchecked((uint)(A.u32 ^ b.VAL.u32));
+			a.VAL.u32 = a.VAL.u32 ^ b.VAL.u32;
 		}
 	}
 
@@ -880,9 +786,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u64 = unchecked((ulong)(A.u64 ^ b.VAL.u64));
+			a.VAL.u64 = a.VAL.u64 ^ b.VAL.u64;
 		}
 	}
 
@@ -893,9 +797,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s8 = unchecked((sbyte)(A.s8 ^ b.VAL.s8));
+			a.VAL.s8 = unchecked((sbyte)(a.VAL.s8 ^ b.VAL.s8));
 		}
 	}
 
@@ -906,9 +808,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s16 = unchecked((short)(A.s16 ^ b.VAL.s16));
+			a.VAL.s16 = unchecked((short)(a.VAL.s16 ^ b.VAL.s16));
 		}
 	}
 
@@ -919,9 +819,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s32 = unchecked((int)(A.s32 ^ b.VAL.s32));
+			a.VAL.s32 = a.VAL.s32 ^ b.VAL.s32;
 		}
 	}
 
@@ -932,9 +830,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s64 = unchecked((long)(A.s64 ^ b.VAL.s64));
+			a.VAL.s64 = a.VAL.s64 ^ b.VAL.s64;
 		}
 	}
 
@@ -976,7 +872,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 		public override void Eval(ref Variant[] vars, Stack<Variant> stack)
 		{
 			Variant a = stack.Peek();
-			a.VAL.u32 = unchecked((uint)(~a.VAL.u32));
+			a.VAL.u32 = ~a.VAL.u32;
 		}
 	}
 
@@ -985,7 +881,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 		public override void Eval(ref Variant[] vars, Stack<Variant> stack)
 		{
 			Variant a = stack.Peek();
-			a.VAL.u64 = unchecked((ulong)(~a.VAL.u64));
+			a.VAL.u64 = ~a.VAL.u64;
 		}
 	}
 
@@ -1012,7 +908,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 		public override void Eval(ref Variant[] vars, Stack<Variant> stack)
 		{
 			Variant a = stack.Peek();
-			a.VAL.s32 = unchecked((int)(~a.VAL.s32));
+			a.VAL.s32 = ~a.VAL.s32;
 		}
 	}
 
@@ -1021,7 +917,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 		public override void Eval(ref Variant[] vars, Stack<Variant> stack)
 		{
 			Variant a = stack.Peek();
-			a.VAL.s64 = unchecked((long)(~a.VAL.s64));
+			a.VAL.s64 = ~a.VAL.s64;
 		}
 	}
 
@@ -1048,11 +944,9 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
 			// The count is read as a byte. The value is promoted to int before the shift, and the
 			// cast drops the bits shifted past 8. Example: 0x81 << 1 gives 0x02.
-			A.u8 = unchecked((byte)(A.u8 << b.VAL.u8));
+			a.VAL.u8 = unchecked((byte)(a.VAL.u8 << b.VAL.u8));
 		}
 	}
 
@@ -1063,9 +957,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.u16 = unchecked((ushort)(A.u16 << b.VAL.u8));
+			a.VAL.u16 = unchecked((ushort)(a.VAL.u16 << b.VAL.u8));
 		}
 	}
 
@@ -1076,10 +968,8 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
 			// C# masks an int shift count to its low 5 bits, so the count works modulo 32 here.
-			A.u32 = unchecked((uint)(A.u32 << (int)b.VAL.u8));
+			a.VAL.u32 = a.VAL.u32 << b.VAL.u8;
 		}
 	}
 
@@ -1090,10 +980,8 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
 			// A long shift count is masked to its low 6 bits, so the count works modulo 64.
-			A.u64 = unchecked((ulong)(A.u64 << (int)b.VAL.u8));
+			a.VAL.u64 = a.VAL.u64 << b.VAL.u8;
 		}
 	}
 
@@ -1104,10 +992,8 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
 			// The sign bit can be shifted in or out. Example: 0x40 << 1 gives -128 after the cast.
-			A.s8 = unchecked((sbyte)(A.s8 << b.VAL.u8));
+			a.VAL.s8 = unchecked((sbyte)(a.VAL.s8 << b.VAL.u8));
 		}
 	}
 
@@ -1118,9 +1004,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s16 = unchecked((short)(A.s16 << b.VAL.u8));
+			a.VAL.s16 = unchecked((short)(a.VAL.s16 << b.VAL.u8));
 		}
 	}
 
@@ -1131,9 +1015,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s32 = unchecked((int)(A.s32 << (int)b.VAL.u8));
+			a.VAL.s32 = a.VAL.s32 << b.VAL.u8;
 		}
 	}
 
@@ -1144,9 +1026,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			Variant b = stack.Pop();
 			Variant a = stack.Peek();
 
-			ref VariantBase A = ref a.VAL;
-
-			A.s64 = unchecked((long)(A.s64 << (int)b.VAL.u8));
+			a.VAL.s64 = a.VAL.s64 << b.VAL.u8;
 		}
 	}
 
@@ -1181,9 +1061,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			}
 			else
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u8 = unchecked((byte)(A.u8 >> (int)b.VAL.u8));
+				a.VAL.u8 = unchecked((byte)(a.VAL.u8 >> b.VAL.u8));
 			}
 		}
 	}
@@ -1201,9 +1079,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			}
 			else
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u16 = unchecked((ushort)(A.u16 >> (int)b.VAL.u8));
+				a.VAL.u16 = unchecked((ushort)(a.VAL.u16 >> b.VAL.u8));
 			}
 		}
 	}
@@ -1222,9 +1098,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			}
 			else
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u32 = unchecked((uint)(A.u32 >> (int)b.VAL.u8));
+				a.VAL.u32 = a.VAL.u32 >> b.VAL.u8;
 			}
 		}
 	}
@@ -1241,11 +1115,9 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			{
 				a.VAL.u64 = 0;
 			}
-
+			else
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.u64 = unchecked((ulong)(A.u64 >> (int)b.VAL.u8));
+				a.VAL.u64 = a.VAL.u64 >> b.VAL.u8;
 			}
 		}
 	}
@@ -1267,9 +1139,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
 			}
 			else
 			{
-				ref VariantBase A = ref a.VAL;
-
-				A.s8 = unchecked((sbyte)(A.s8 >> (int)b.VAL.u8));
+				a.VAL.s8 = unchecked((sbyte)(a.VAL.s8 >> b.VAL.u8));
 			}
 		}
 	}
