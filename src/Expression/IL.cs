@@ -266,7 +266,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
     public override void Eval (ref Variant [] vars, Stack<Variant> stack)
     {
       Variant V = stack.Peek ();
-      V.VAL.u16 = (ushort) V.VAL.u8;
+      V.VAL.u16 = V.VAL.u8;
     }
   }
 
@@ -356,7 +356,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
     public override void Eval (ref Variant [] vars, Stack<Variant> stack)
     {
       Variant V = stack.Peek ();
-      V.VAL.u32 = (uint) V.VAL.u8;
+      V.VAL.u32 = V.VAL.u8;
     }
   }
 
@@ -365,7 +365,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
     public override void Eval (ref Variant [] vars, Stack<Variant> stack)
     {
       Variant V = stack.Peek ();
-      V.VAL.u32 = (uint) V.VAL.u16;
+      V.VAL.u32 = V.VAL.u16;
     }
   }
 
@@ -449,7 +449,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
     public override void Eval (ref Variant [] vars, Stack<Variant> stack)
     {
       Variant V = stack.Peek ();
-      V.VAL.u64 = (ulong) V.VAL.u8;
+      V.VAL.u64 = V.VAL.u8;
     }
   }
 
@@ -458,7 +458,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression
     public override void Eval (ref Variant [] vars, Stack<Variant> stack)
     {
       Variant V = stack.Peek ();
-      V.VAL.u64 = (ulong) V.VAL.u16;
+      V.VAL.u64 = V.VAL.u16;
     }
   }
 }
