@@ -183,9 +183,9 @@ namespace Zalrator.ExtendedCSharpItems.Expression {
 	/// </summary>
 	internal class ILROUND_R32 : IL {
 		public override void Eval(ref Variant[] vars, Stack<Variant> stack) {
-			Variant v2 = stack.Peek();
+			Variant v1 = stack.Peek();
 
-			v2.VAL.r32 = Convert.ToSingle(Math.Round(v2.VAL.r32, 0,MidpointRounding.AwayFromZero));
+			v1.VAL.r32 = Convert.ToSingle(Math.Round(v1.VAL.r32, 0,MidpointRounding.AwayFromZero));
 
 		}
 	}
@@ -256,7 +256,7 @@ namespace Zalrator.ExtendedCSharpItems.Expression {
 		public override void Eval(ref Variant[] vars, Stack<Variant> stack) {
 			Variant v = stack.Peek();
 
-			v.VAL.r32 = (float)Math.Sign(v.VAL.r32);
+			v.VAL.r32 = Math.Sign(v.VAL.r32);
 
 		}
 	}

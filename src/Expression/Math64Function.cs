@@ -176,9 +176,9 @@ namespace Zalrator.ExtendedCSharpItems.Expression {
 	/// </summary>
 	internal class ILROUND_R64 : IL {
 		public override void Eval(ref Variant[] vars, Stack<Variant> stack) {
-			Variant v2 = stack.Peek();
+			Variant v1 = stack.Peek();
 
-			v2.VAL.r64 = Math.Round(v2.VAL.r64, 0,MidpointRounding.AwayFromZero);
+			v1.VAL.r64 = Math.Round(v1.VAL.r64, 0,MidpointRounding.AwayFromZero);
 
 		}
 	}
