@@ -31,8 +31,8 @@ namespace Zalrator.ExtendedCSharpItems.Classes
         {
             // Sort, lookup and search all call this handler, so at least one subscriber must exist
             // before any of them run.
-            add { sortKeyHandler = (LookupSortKeyHandler)System.Delegate.Combine(sortKeyHandler, value); }
-            remove { sortKeyHandler = (LookupSortKeyHandler)System.Delegate.Remove(sortKeyHandler, value); }
+            add { sortKeyHandler += value; }
+            remove { sortKeyHandler -= value; }
         }
 
         /// <summary>

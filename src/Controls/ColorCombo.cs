@@ -14,10 +14,9 @@ namespace Zalrator.ExtendedCSharpItems.Controls
     /// </summary>
     public ColorCombo ()
     {
-      Color color = Color.Empty;
       // Color.Empty and a colour built with FromArgb from the same word are not equal as Color
       // values, so the comparison is done on the ARGB word.
-      dwEmptyValue = (uint) (color.ToArgb ());
+      dwEmptyValue = (uint) Color.Empty.ToArgb ();
       dwTransparentValue = (uint) Color.Transparent.ToArgb ();
       InternalInit ();
     }
@@ -220,7 +219,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
       get { return base.Items; }
     }
 
-    public Color SelectedItem
+    public new Color SelectedItem
     {
       get
       {
@@ -407,7 +406,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
               g.DrawLine (penEmpty, r.Left + r.Width, r.Top,  r.Left, r.Top + r.Height);
               if (f)
                 penEmpty.Dispose ();
-              g.DrawString (sEmptyColor, e.Font, (f ? (Brush) (new SolidBrush (e.ForeColor)) : (Brush) SystemBrushes.GrayText), (float) (e.Bounds.X + ColorTextOffset), (float) e.Bounds.Y);
+              g.DrawString (sEmptyColor, e.Font, (f ? (Brush) (new SolidBrush (e.ForeColor)) : (Brush) SystemBrushes.GrayText), e.Bounds.X + ColorTextOffset, e.Bounds.Y);
               break;
               case ItemRole.roleTransparent:
               Pen penTransparent = new Pen (f ? e.ForeColor : SystemPens.GrayText.Color);
@@ -415,7 +414,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
               r = new Rectangle (e.Bounds.X + ColorBoxOffset, e.Bounds.Y + 1, ColorBoxWidth, 12);
               g.DrawRectangle (penTransparent, r);
               penTransparent.Dispose ();
-              g.DrawString (Resources.colorcomboTransparent, e.Font, (f ? (Brush)(new SolidBrush (e.ForeColor)) : (Brush) SystemBrushes.GrayText), (float) (e.Bounds.X + ColorTextOffset), (float) e.Bounds.Y);
+              g.DrawString (Resources.colorcomboTransparent, e.Font, (f ? (Brush)(new SolidBrush (e.ForeColor)) : (Brush) SystemBrushes.GrayText), e.Bounds.X + ColorTextOffset, e.Bounds.Y);
               break;
               default:
               // The label is the RGB part in hex, so 0xFFC08040 is shown as "C0-80-40". Alpha is
@@ -428,7 +427,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
               r = new Rectangle (e.Bounds.X + ColorBoxOffset, e.Bounds.Y + 1, ColorBoxWidth, 12);
               g.FillRectangle (new SolidBrush (cColor), r);
               g.DrawRectangle (f ? penFore : SystemPens.GrayText, r);
-              g.DrawString (sLabel, e.Font, (f ? (Brush) (new SolidBrush (e.ForeColor)) : (Brush) SystemBrushes.GrayText), (float) (e.Bounds.X + ColorTextOffset), (float) e.Bounds.Y);
+              g.DrawString (sLabel, e.Font, (f ? (Brush) (new SolidBrush (e.ForeColor)) : (Brush) SystemBrushes.GrayText), e.Bounds.X + ColorTextOffset, e.Bounds.Y);
               break;
           }
         }

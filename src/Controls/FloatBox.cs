@@ -376,7 +376,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
 			exp = -exp;
 
 			// decimals is a ushort, so a point shift larger than 65535 places cannot be returned.
-			if (exp > 0xFFFF) return false;
+			if (exp > ushort.MaxValue) return false;
 
 			decimals = (ushort)exp;
 

@@ -427,8 +427,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
 		/// </remarks>
 		protected override void OnKeyDown(KeyEventArgs e)
 		{
-			Keys keyData=e.KeyData;
-			if( keyData==Keys.Space && this.Enabled )
+			if( e.KeyData==Keys.Space && this.Enabled )
 			{
 				// On key down only the preview changes; the state itself is committed and
 				// CheckedChanged raised on key up, so holding space shows the next state without
@@ -449,8 +448,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
 		/// </remarks>
 		protected override void OnKeyUp(KeyEventArgs e)
 		{
-			Keys keyData=e.KeyData;
-			if( keyData==Keys.Space && this.Enabled )
+			if( e.KeyData==Keys.Space && this.Enabled )
 			{
 				// The committed state is advanced from chCurValue rather than copied from
 				// chNextValue, so a Checked or TriState change between key down and key up still

@@ -77,8 +77,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
             {
                 // A direct cast, so any child that is not a TreeNodeExt throws
                 // InvalidCastException.
-                TreeNodeExt itemext = (TreeNodeExt)item;
-                nodes.Add(itemext);
+                nodes.Add((TreeNodeExt)item);
             }
         }
 
@@ -196,7 +195,7 @@ namespace Zalrator.ExtendedCSharpItems.Controls
         /// Get an information if a node is selected.
         /// During editing, selection state is not changed.
         /// </summary>
-        public bool IsSelected
+        public new bool IsSelected
         {
             get
             {
